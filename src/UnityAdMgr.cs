@@ -1,0 +1,118 @@
+using UnityEngine.Advertisements;
+using UnityEngine;
+using WordSearch;
+
+public class UnityAdMgr : MonoBehaviour
+{
+    public static UnityAdMgr Instance = null;
+    public Animator animator;
+    bool isRewarded;
+    bool isSaveMe;
+    private void Awake()
+    {
+        Instance = this;
+    }
+    void Start()
+    {
+        string gameId = "UNITY_ADS_GAME_ID";
+
+        if (Advertisement.isSupported)
+        {
+            Advertisement.Initialize(gameId, true);
+        }
+
+    }
+
+    public bool ShowAd()
+
+    {
+
+        if (Advertisement.IsReady("video"))
+
+        {
+            isRewarded = false;
+            isSaveMe = false;
+            ShowAdPlacement("video");
+        }
+        // Reports readiness, not whether the video was watched; the outcome arrives later in
+        // HandleShowResult.
+        return Advertisement.IsReady("video");
+
+    }
+
+    public bool isVDO()
+
+    {
+        return Advertisement.IsReady("rewardedVideo");
+    }
+
+    public bool ShowVDOAd(bool isSaveME)
+
+    {
+
+        if (Advertisement.IsReady("rewardedVideo"))
+        {
+            // Pauses the game while the rewarded video plays; Rewarded sets the time scale back to
+            // 1.
+            Time.timeScale = 0;
+            // Exactly one flag is set: true means revive after losing, false means thirty extra
+            // seconds.
+            isRewarded = !isSaveME;
+            isSaveMe = isSaveME;
+            ShowAdPlacement("rewardedVideo");
+        }
+        return Advertisement.IsReady("rewardedVideo");
+    }
+
+    private void ShowAdPlacement(string zoneId)
+
+    {
+
+        if (string.IsNullOrEmpty(zoneId))
+            zoneId = null;
+
+        var options = new ShowOptions() { resultCallback = HandleShowResult };
+
+        Advertisement.Show(zoneId, options);
+    }
+
+    void HandleShowResult(ShowResult result)
+    {
+        switch (result)
+        {
+            case ShowResult.Finished:
+                // The flags set when the video was shown choose the reward; a plain video leaves
+                // both false, so it grants nothing.
+                Rewarded(isRewarded, isSaveMe);
+                break;
+            case ShowResult.Skipped:
+                Debug.LogWarning("Video was skipped.");
+                break;
+            case ShowResult.Failed:
+                Debug.LogError("Video failed to show.");
+                break;
+        }
+        isRewarded = false;
+    }
+
+    public void Rewarded(bool isR, bool isSaveM)
+    {
+        if (isR)
+        {
+            animator.enabled = true;
+            animator.Play("bonusAnim",-1, 0);
+            Time.timeScale = 1;
+            isRewarded = false;
+            WordSearchController.Instance.TimeLeft += 30;
+        }
+
+        if(isSaveM)
+        {
+            isSaveMe = false;
+            My_UI_Mgr.Instance.saveMe();
+            Time.timeScale = 1;
+            animator.enabled = true;
+            animator.Play("bonusAnim", -1, 0);
+        }
+    }
+}
