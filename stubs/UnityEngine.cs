@@ -94,7 +94,7 @@ namespace UnityEngine
     public class CanvasGroup : Component
     {
         public float alpha = 1;
-        public bool interactable, blocksRaycasts;
+        public bool interactable = true, blocksRaycasts = true;
     }
 
     public class Sprite : Object { }
@@ -233,7 +233,7 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// One frame: the put-off calls, Start, Update and the coroutines, then a scene load that
+        /// One frame: Start, the put-off calls, Update and the coroutines, then a scene load that
         /// was asked for.
         /// </summary>
         public static void Frame()
@@ -241,18 +241,10 @@ namespace UnityEngine
             frameCount++;
             Time.deltaTime = FrameTime * Time.timeScale;
             Time.time += Time.deltaTime;
-            Awaken();
+            Begin();
             List<Action> due = later;
             later = new List<Action>();
             due.ForEach(action => action());
-            foreach (MonoBehaviour behaviour in Behaviours())
-            {
-                if (!behaviour.started && behaviour.gameObject.activeInHierarchy)
-                {
-                    behaviour.started = true;
-                    Call(behaviour, "Start");
-                }
-            }
             foreach (MonoBehaviour behaviour in Behaviours())
             {
                 if (behaviour.gameObject.activeInHierarchy)
@@ -305,7 +297,7 @@ namespace UnityEngine
             activeScene = pendingScene;
             pendingScene = null;
             scenes[activeScene]();
-            Awaken();
+            Begin();
         }
 
         static void Destroy(GameObject gameObject)
@@ -314,13 +306,23 @@ namespace UnityEngine
             gameObject.components.ForEach(component => component.destroyed = true);
         }
 
-        static void Awaken()
+        // Awake and OnApplicationFocus, then Start, for what has become active since. A loaded
+        // scene begins at once, so that the user sees it started.
+        static void Begin()
         {
             foreach (MonoBehaviour behaviour in Behaviours().Where(behaviour => !behaviour.awoken))
             {
                 behaviour.awoken = true;
                 Call(behaviour, "Awake");
                 Call(behaviour, "OnApplicationFocus", true);
+            }
+            foreach (MonoBehaviour behaviour in Behaviours().Where(behaviour => !behaviour.started))
+            {
+                if (behaviour.gameObject.activeInHierarchy)
+                {
+                    behaviour.started = true;
+                    Call(behaviour, "Start");
+                }
             }
         }
 
