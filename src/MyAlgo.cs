@@ -11,6 +11,12 @@ public class MyAlgo : MonoBehaviour
     int[] array1 = new int[] { -7, -5, 4, 5, 6 };
     int[] array2 = new int[] { -7, -3, 4, 6, 10, 15 };
 
+    void Start()
+    {
+        printOddEvenUsingThread();
+        Debug.Log("IsSumThreeZero(array1): " + IsSumThreeZero(array1));
+        Debug.Log("IsSumThreeZero(array2): " + IsSumThreeZero(array2));
+    }
 
     /// <summary>
     /// Each thread increments only on its own parity and keeps looping otherwise. Both threads stop
