@@ -34,7 +34,8 @@ public class MyAlgo : MonoBehaviour
     {
         while (number <= 10)
         {
-            if (number % 2 == 1)
+            // number may have passed 10 since the loop's check, when the other thread printed 10.
+            if (number % 2 == 1 && number <= 10)
             {
                 Debug.Log("Thread 1 --> " + number);
                 number++;
