@@ -46,7 +46,9 @@ namespace GoogleMobileAds.Api
         {
             Engine.Later(() =>
             {
-                loaded = AdRequest.fill && !destroyed;
+                if (destroyed)
+                    return;
+                loaded = AdRequest.fill;
                 if (loaded)
                     OnAdLoaded?.Invoke(this, EventArgs.Empty);
                 else
