@@ -257,10 +257,10 @@ namespace UnityEngine
         }
 
         /// <summary>Puts a call off to the next frame.</summary>
-        public static void Later(Action action) => later.Add(action);
+        internal static void Later(Action action) => later.Add(action);
 
         /// <summary>Tells every behaviour that the application got or lost its focus.</summary>
-        public static void Focus(bool focus) => Behaviours().ForEach(behaviour => Call(behaviour, "OnApplicationFocus", focus));
+        internal static void Focus(bool focus) => Behaviours().ForEach(behaviour => Call(behaviour, "OnApplicationFocus", focus));
 
         internal static void StartCoroutine(MonoBehaviour owner, IEnumerator body)
         {
