@@ -140,8 +140,7 @@ public void HandleOnAdFailedToLoad(object sender, AdFailedToLoadEventArgs args) 
 
     public void HandleInterstitialOpen(object sender, EventArgs args)
     {
-        this.interstitial.Destroy();
-        this.RequestInterstitial();
+        // The ad is on screen now; HandleInterstitialClosed destroys and replaces it.
     }
 
     

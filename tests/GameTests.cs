@@ -200,6 +200,7 @@ public class GameTests
         Assert.False(AdMgr.Instance.getAdVailable());
         Do("wait 0.2");
         Assert.True(AdMgr.Instance.getAdVailable());
+        Assert.Equal(2, Count(Log, " adunit"));
     }
 
     [Fact]
