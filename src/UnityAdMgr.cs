@@ -27,7 +27,9 @@ public class UnityAdMgr : MonoBehaviour
 
     {
 
-        if (Advertisement.IsReady("video"))
+        // Read before showing: a video that starts is no longer ready.
+        bool isReady = Advertisement.IsReady("video");
+        if (isReady)
 
         {
             isRewarded = false;
@@ -36,7 +38,7 @@ public class UnityAdMgr : MonoBehaviour
         }
         // Reports readiness, not whether the video was watched; the outcome arrives later in
         // HandleShowResult.
-        return Advertisement.IsReady("video");
+        return isReady;
 
     }
 
@@ -50,10 +52,11 @@ public class UnityAdMgr : MonoBehaviour
 
     {
 
-        if (Advertisement.IsReady("rewardedVideo"))
+        bool isReady = Advertisement.IsReady("rewardedVideo");
+        if (isReady)
         {
-            // Pauses the game while the rewarded video plays; Rewarded sets the time scale back to
-            // 1.
+            // Pauses the game while the rewarded video plays; HandleShowResult sets the time scale
+            // back to 1.
             Time.timeScale = 0;
             // Exactly one flag is set: true means revive after losing, false means thirty extra
             // seconds.
@@ -61,7 +64,7 @@ public class UnityAdMgr : MonoBehaviour
             isSaveMe = isSaveME;
             ShowAdPlacement("rewardedVideo");
         }
-        return Advertisement.IsReady("rewardedVideo");
+        return isReady;
     }
 
     private void ShowAdPlacement(string zoneId)
@@ -93,6 +96,8 @@ public class UnityAdMgr : MonoBehaviour
                 break;
         }
         isRewarded = false;
+        // A skipped or failed rewarded video grants nothing, but the game must run again.
+        Time.timeScale = 1;
     }
 
     public void Rewarded(bool isR, bool isSaveM)

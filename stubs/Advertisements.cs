@@ -1,6 +1,6 @@
 // Stand-in for the Unity Ads SDK, which needs a device and its network: placements are ready once the
-// SDK is initialized on a supported platform, and Show answers Finished through the callback on the
-// next frame.
+// SDK is initialized on a supported platform and no video shows, and Show answers Finished, or what a
+// test sets, through the callback on the next frame.
 namespace UnityEngine.Advertisements
 {
     public enum ShowResult { Failed, Skipped, Finished }
@@ -14,22 +14,30 @@ namespace UnityEngine.Advertisements
     {
         /// <summary>A test may set it false: the platform then has no ads.</summary>
         public static bool isSupported = true;
-        static bool initialized;
+        /// <summary>A test may set how the videos end.</summary>
+        public static ShowResult result = ShowResult.Finished;
+        static bool initialized, showing;
 
         public static void Initialize(string gameId, bool testMode) => initialized = true;
 
-        public static bool IsReady(string placementId) => initialized && isSupported;
+        public static bool IsReady(string placementId) => initialized && isSupported && !showing;
 
         public static void Show(string placementId, ShowOptions showOptions)
         {
             Debug.Log("Unity Ads shows " + placementId);
-            Engine.Later(() => showOptions.resultCallback(ShowResult.Finished));
+            showing = true;
+            Engine.Later(() =>
+            {
+                showing = false;
+                showOptions.resultCallback(result);
+            });
         }
 
         internal static void Reset()
         {
             isSupported = true;
-            initialized = false;
+            initialized = showing = false;
+            result = ShowResult.Finished;
         }
     }
 }

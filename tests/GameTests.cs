@@ -218,6 +218,7 @@ public class GameTests
         Do("wait 0.2");
         ui.showAd();
         Assert.EndsWith("Unity Ads shows video\n", Log);
+        Engine.Frame();
         ui.showVDO(false);
         Assert.EndsWith("Unity Ads shows rewardedVideo\n", Log);
     }
@@ -239,6 +240,11 @@ public class GameTests
         Assert.EndsWith("Bonus plays bonusAnim\n", Log);
         Do("click Coins", "click Video", "click Button1");
         Assert.Contains("RewardBasedVideoAd shows", Log);
+        Advertisement.result = ShowResult.Skipped;
+        Do("click Coins", "click Video", "click Button1");
+        Assert.Contains("Unity Ads shows rewardedVideo\n", Log.Substring(Log.LastIndexOf("RewardBasedVideoAd shows")));
+        Do("wait 0.2");
+        Assert.Equal(1, Time.timeScale);
     }
 
     [Fact]
