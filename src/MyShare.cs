@@ -36,6 +36,8 @@ public class MyShare : MonoBehaviour
         // straight to waiting.
         if (!Application.isEditor)
         {
+            // The app has focus now; the wait below is for it to come back after the share sheet.
+            isFocus = false;
 
             AndroidJavaClass intentClass = new AndroidJavaClass("android.content.Intent");
             AndroidJavaObject intentObject = new AndroidJavaObject("android.content.Intent");
