@@ -6,7 +6,8 @@ public class MyAlgo : MonoBehaviour
 
     Thread t1;
     Thread t2;
-    int number = 1;
+    // volatile, so each thread's loop reads the other's increment instead of a cached value.
+    volatile int number = 1;
 
     int[] array1 = new int[] { -7, -5, 4, 5, 6 };
     int[] array2 = new int[] { -7, -3, 4, 6, 10, 15 };
