@@ -31,15 +31,15 @@ public class DialogManager : MonoBehaviour
          easyTween = Dialog.GetComponent<EasyTween>();
     }
 
-    public void Show(UnityAction eventBtn, UnityAction closeEVnt)
+    public void Show(UnityAction eventBtn, UnityAction closeEvent)
     {
-        // closeEVnt goes to the Cancel button, not the close button, so this dialog has no close
+        // closeEvent goes to the Cancel button, not the close button, so this dialog has no close
         // button.
-        Show("Dont Give Up! Get Extra Time.", string.Empty, null, "+30 Sec", eventBtn,"Cancel",closeEVnt);
+        Show("Dont Give Up! Get Extra Time.", string.Empty, null, "+30 Sec", eventBtn,"Cancel",closeEvent);
     }
-    public void ShowVdo(UnityAction eventBtn, UnityAction closeEVnt)
+    public void ShowVdo(UnityAction eventBtn, UnityAction closeEvent)
     {
-        Show("Watch Video to Get Extra Time.", string.Empty, null, "+30 Sec", eventBtn,"Cancel",closeEVnt);
+        Show("Watch Video to Get Extra Time.", string.Empty, null, "+30 Sec", eventBtn,"Cancel",closeEvent);
     }
 
     public void Show(string title, string description, Sprite sprite, string button1Text = "Yes", UnityAction button1Event = null, string button2Text = "No", UnityAction button2Event = null, UnityAction closeEvent = null)

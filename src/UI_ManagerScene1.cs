@@ -15,7 +15,7 @@ public class UI_ManagerScene1 : MonoBehaviour {
         responseText.text = "Yes";
     }
 
-    void negativieBtnEvent() {
+    void negativeBtnEvent() {
         responseText.text = "No";
     }
 
@@ -27,7 +27,7 @@ public class UI_ManagerScene1 : MonoBehaviour {
 	public void onShow()
 	{
         // Each callback also closes the dialog, because DialogManager wraps it with closePopUp.
-        DialogManager.Instance.Show("Scene1", "Scene 1 dialog has two buttons",icon,"Yes", positiveBtnEvent,"No",negativieBtnEvent,closeEvent);
+        DialogManager.Instance.Show("Scene1", "Scene 1 dialog has two buttons",icon,"Yes", positiveBtnEvent,"No",negativeBtnEvent,closeEvent);
 	}
 
 	public void onPrint()

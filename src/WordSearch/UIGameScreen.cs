@@ -66,7 +66,7 @@ namespace WordSearch
             completePopup.effect.SetActive(false);
             SingletonComponent<UIScreenController>.Instance.Show("main", true, true, false, null, string.Empty);
         }
-        IEnumerator shoad(){ yield return new WaitForSeconds (1f); My_UI_Mgr.Instance. showAd (); }
+        IEnumerator showAdLater(){ yield return new WaitForSeconds (1f); My_UI_Mgr.Instance. showAd (); }
         /// <summary>
         /// Update UI elements.
         /// </summary>
@@ -86,7 +86,7 @@ namespace WordSearch
             {
                 // The coroutine waits one second, so the ad follows the complete popup instead of
                 // preceding it.
-                StartCoroutine (shoad());
+                StartCoroutine (showAdLater());
                 My_UI_Mgr.Instance. onComplete ();
                 // The second argument is true only on the times-up paths.
                 completePopup.Show(true, false, SingletonComponent<WordSearchController>.Instance.timer);
