@@ -81,7 +81,7 @@ public void HandleOnAdFailedToLoad(object sender, AdFailedToLoadEventArgs args) 
     /// <summary>
     /// Reads the current interstitial, so it is valid only after Start has run RequestInterstitial.
     /// </summary>
-    public bool getAdVailable()
+    public bool getAdAvailable()
     {
         return interstitial.IsLoaded();
     }
@@ -131,7 +131,7 @@ public void HandleOnAdFailedToLoad(object sender, AdFailedToLoadEventArgs args) 
         interstitial.Destroy();
         this.RequestInterstitial();
     }
-    public void showIntrestitial()
+    public void showInterstitial()
     {
         if (interstitial != null &&  interstitial.IsLoaded()) {
             this.interstitial.Show();

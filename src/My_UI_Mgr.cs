@@ -151,15 +151,15 @@ public class My_UI_Mgr : MonoBehaviour
         {
             if (!UnityAdMgr.Instance.ShowAd())
             {
-                AdMgr.Instance.showIntrestitial();
+                AdMgr.Instance.showInterstitial();
 
             }
         }
         else
         {
-            if(AdMgr.Instance.getAdVailable())
+            if(AdMgr.Instance.getAdAvailable())
             {
-                AdMgr.Instance.showIntrestitial();
+                AdMgr.Instance.showInterstitial();
             }
             else
             {
@@ -213,7 +213,7 @@ public class My_UI_Mgr : MonoBehaviour
         }
     }
 
-    public void onWordFpund()
+    public void onWordFound()
     {
         if (getSound())
         {

@@ -149,7 +149,7 @@ public class GameTests
         Do("wait 3", "click Game");
         My_UI_Mgr ui = My_UI_Mgr.Instance;
         ui.onComplete();
-        ui.onWordFpund();
+        ui.onWordFound();
         ui.onOverSound();
         Assert.EndsWith("Effects plays complete\nEffects plays word\nEffects plays over\n", Log);
         Do("wait 2");
@@ -163,7 +163,7 @@ public class GameTests
         int played = Count(Log, "Effects plays");
         ui.onClick();
         ui.onComplete();
-        ui.onWordFpund();
+        ui.onWordFound();
         ui.onSlideWord();
         ui.onOverSound();
         Assert.Equal(played, Count(Log, "Effects plays"));
@@ -192,14 +192,14 @@ public class GameTests
     {
         Do("wait 3", "click Game", "click Play");
         Assert.NotNull(AdMgr.Instance.bannerView);
-        Assert.True(AdMgr.Instance.getAdVailable());
+        Assert.True(AdMgr.Instance.getAdAvailable());
         My_UI_Mgr.Instance.showAd();
         Assert.EndsWith("Unity Ads shows video\n", Log);
         My_UI_Mgr.Instance.showAd();
         Assert.EndsWith("InterstitialAd shows\n", Log);
-        Assert.False(AdMgr.Instance.getAdVailable());
+        Assert.False(AdMgr.Instance.getAdAvailable());
         Do("wait 0.2");
-        Assert.True(AdMgr.Instance.getAdVailable());
+        Assert.True(AdMgr.Instance.getAdAvailable());
         Assert.Equal(2, Count(Log, " adunit"));
     }
 

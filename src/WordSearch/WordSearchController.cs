@@ -154,7 +154,7 @@ namespace WordSearch
             }
 
             FoundWords.Add(word);
-            My_UI_Mgr.Instance.onWordFpund();
+            My_UI_Mgr.Instance.onWordFound();
             if (FoundWords.Count == Words.Count)
             {
                 SetState(BoardState.Completed);
