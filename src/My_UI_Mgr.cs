@@ -27,8 +27,8 @@ public class My_UI_Mgr : MonoBehaviour
     public GameObject noCoinObj;
     static UnityAction cs;
     static UnityAction ct;
-    private bool adType = true;
-    private bool adType2 = true;
+    private bool unityAdFirst = true;
+    private bool unityVideoFirst = true;
     void Awake()
     {
         Instance = this;
@@ -74,7 +74,7 @@ public class My_UI_Mgr : MonoBehaviour
     bool getSound()
     {
         // A missing "sound" key counts as on, so sound is on at first launch.
-        return PlayerPrefs.GetInt("sound", 1) == 1 ? true : false;
+        return PlayerPrefs.GetInt("sound", 1) == 1;
 
     }
 
@@ -116,7 +116,7 @@ public class My_UI_Mgr : MonoBehaviour
     {
         // Each call switches which network is tried first: Unity Ads, then AdMob, then Unity Ads
         // again. If the first network has no ad, the other one is tried.
-        if (adType2)
+        if (unityVideoFirst)
         {
             if (!UnityAdMgr.Instance.ShowVDOAd(isSaveMe))
             {
@@ -137,7 +137,7 @@ public class My_UI_Mgr : MonoBehaviour
 
         }
         // The order switches even when neither network showed a video.
-        adType2 = !adType2;
+        unityVideoFirst = !unityVideoFirst;
     }
 
     public bool isVDOAvailable()
@@ -147,7 +147,7 @@ public class My_UI_Mgr : MonoBehaviour
 
     public void showAd()
     {
-        if (adType)
+        if (unityAdFirst)
         {
             if (!UnityAdMgr.Instance.ShowAd())
             {
@@ -167,7 +167,7 @@ public class My_UI_Mgr : MonoBehaviour
             }
                 
         }
-        adType = !adType;
+        unityAdFirst = !unityAdFirst;
     }
 
 
