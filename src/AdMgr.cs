@@ -19,7 +19,7 @@ public class AdMgr : MonoBehaviour {
     private InterstitialAd interstitial;
     int counter = 0;
     public RewardBasedVideoAd rewardBasedVideo;
-    bool myReward;
+    bool isSaveMe;
     bool isRewarded;
 
 
@@ -36,9 +36,7 @@ public class AdMgr : MonoBehaviour {
     public void more()
     {
         My_UI_Mgr.Instance.onClick();
-        string url = string.Empty;
-        
-        url = "https://play.google.com/store/apps/developer?id=Sample+Studio";
+        string url = "https://play.google.com/store/apps/developer?id=Sample+Studio";
         
 
         Application.OpenURL(url);
@@ -46,8 +44,7 @@ public class AdMgr : MonoBehaviour {
 
     public void rate() {
         My_UI_Mgr.Instance.onClick();
-        string url = string.Empty;
-        url = "https://play.google.com/store/apps/details?id=" + Application.identifier;
+        string url = "https://play.google.com/store/apps/details?id=" + Application.identifier;
         Application.OpenURL(url);
     }
     private void RequestBanner() {
@@ -152,10 +149,10 @@ public void HandleOnAdFailedToLoad(object sender, AdFailedToLoadEventArgs args) 
     /// Pauses the game while the video plays; timeScale goes back to 1 when the video pays out or
     /// closes.
     /// </summary>
-    public void showVdoAD(bool isRewardType)
+    public void showVdoAD(bool isSaveMe)
     {
         // Kept until the close handler, which forwards it to UnityAdMgr.
-        myReward = isRewardType;
+        this.isSaveMe = isSaveMe;
         if (rewardBasedVideo.IsLoaded())
         {
             rewardBasedVideo.Show();
@@ -166,8 +163,7 @@ public void HandleOnAdFailedToLoad(object sender, AdFailedToLoadEventArgs args) 
 
     private void RequestRewardBasedVideo()
     {
-        string adUnitId = string.Empty;
-        adUnitId = "YOUR_REWARDED_VIDEO_AD_UNIT_ID";
+        string adUnitId = "YOUR_REWARDED_VIDEO_AD_UNIT_ID";
 
 
         // Get singleton reward based video ad reference.
@@ -194,7 +190,7 @@ public void HandleOnAdFailedToLoad(object sender, AdFailedToLoadEventArgs args) 
         // closed. The flag is then cleared so a later close without a reward changes nothing.
         if (isRewarded)
         {
-            UnityAdMgr.Instance.Rewarded(!myReward, myReward);
+            UnityAdMgr.Instance.Rewarded(!isSaveMe, isSaveMe);
             isRewarded = false;
         }
 
@@ -210,8 +206,6 @@ public void HandleOnAdFailedToLoad(object sender, AdFailedToLoadEventArgs args) 
 
     public void HandleRewardBasedVideoRewarded(object sender, Reward args)
     {
-        string type = args.Type;
-        double amount = args.Amount;
         isRewarded = true;
         this.RequestRewardBasedVideo();
 

@@ -26,8 +26,6 @@ namespace GoogleMobileAds.Api
 
     public class Reward : EventArgs
     {
-        public string Type;
-        public double Amount;
     }
 
     public class AdFailedToLoadEventArgs : EventArgs
