@@ -48,7 +48,7 @@ public class UnityAdMgr : MonoBehaviour
         return Advertisement.IsReady("rewardedVideo");
     }
 
-    public bool ShowVDOAd(bool isSaveME)
+    public bool ShowVDOAd(bool isSaveMe)
 
     {
 
@@ -60,8 +60,8 @@ public class UnityAdMgr : MonoBehaviour
             Time.timeScale = 0;
             // Exactly one flag is set: true means revive after losing, false means thirty extra
             // seconds.
-            isRewarded = !isSaveME;
-            isSaveMe = isSaveME;
+            isRewarded = !isSaveMe;
+            this.isSaveMe = isSaveMe;
             ShowAdPlacement("rewardedVideo");
         }
         return isReady;
@@ -100,20 +100,20 @@ public class UnityAdMgr : MonoBehaviour
         Time.timeScale = 1;
     }
 
-    public void Rewarded(bool isR, bool isSaveM)
+    public void Rewarded(bool isRewarded, bool isSaveMe)
     {
-        if (isR)
+        if (isRewarded)
         {
             animator.enabled = true;
             animator.Play("bonusAnim",-1, 0);
             Time.timeScale = 1;
-            isRewarded = false;
+            this.isRewarded = false;
             WordSearchController.Instance.TimeLeft += 30;
         }
 
-        if(isSaveM)
+        if(isSaveMe)
         {
-            isSaveMe = false;
+            this.isSaveMe = false;
             My_UI_Mgr.Instance.saveMe();
             Time.timeScale = 1;
             animator.enabled = true;
